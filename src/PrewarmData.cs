@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class PrewarmData
+{
+	public Reusable prefab;
+	public int count;
+}
