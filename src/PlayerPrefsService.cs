@@ -5,7 +5,7 @@ public class PlayerPrefsService : SingletonBehaviour<PlayerPrefsService>
     private static readonly string _NO_ADS = "noAds";
     public bool noAds
     {
-        get { return true; }
+        get { return GetBool(_NO_ADS, false); }
         set { SetBool(_NO_ADS, value); }
     }
 

@@ -88,7 +88,7 @@ public class UIController : Mediator<UIView>
 
     public void Restore()
     {
-        
+        SingletonBehaviour<UnityIAPService>.Instance.IOSRestorePurchases();
     }
 
     // Private methods
@@ -106,7 +106,7 @@ public class UIController : Mediator<UIView>
     private void OnSocialError(SocialErrorReason reason)
     {
         // Only authentication errors reset the toggle. Other errors leave it unchanged.
-        if (reason == SocialErrorReason.Authentication)
+        if (reason == SocialErrorReason.authenticationFailed)
         {
             Target.SetPlayGamesToggle(false); 
         }

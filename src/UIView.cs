@@ -85,10 +85,11 @@ public class UIView : MonoBehaviour
 
     public void ResetWin() 
     {
-        // Restores the look from before the win: share hidden and not tappable, check mark empty,
-        // restart and hints visible and usable.
+        // Restores the look from before the win: share hidden and not tappable, check mark empty
+        // and opaque, restart and hints visible and usable.
         shareBtnAlpha = 0;
         winIcon.fillAmount = 0;
+        winIconAlpha = 1;
 
         restartBtnAlpha = 1;
         hintsBtnAlpha = 1;

@@ -1,0 +1,9 @@
+/// <summary>
+/// Reason of an in-app purchase error.
+/// </summary>
+public enum IAPErrorReason
+{
+    notInitialized,
+    purchaseFailed,
+    restoreFailed
+}
