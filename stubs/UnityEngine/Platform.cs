@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 
 namespace UnityEngine
 {
@@ -71,40 +70,11 @@ namespace UnityEngine
 
 		public static void OpenURL(string url) { Console.Out.WriteLine("[Application] OpenURL " + url); }
 
-		/// <summary>There is no renderer: writes a blank 1x1 white PNG.</summary>
+		/// <summary>There is no renderer: writes a blank PNG of the screen's size.</summary>
 		public static void CaptureScreenshot(string fileName)
 		{
-			var png = new MemoryStream();
-			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-			WriteChunk(png, "IHDR", new byte[] { 0, 0, 0, 1, 0, 0, 0, 1, 8, 2, 0, 0, 0 });
-			var data = new MemoryStream();
-			using (var z = new ZLibStream(data, CompressionLevel.Optimal, true)) {
-				z.Write(new byte[] { 0, 255, 255, 255 });
-			}
-			WriteChunk(png, "IDAT", data.ToArray());
-			WriteChunk(png, "IEND", new byte[0]);
 			Directory.CreateDirectory(persistentDataPath);
-			File.WriteAllBytes(Path.Combine(persistentDataPath, fileName), png.ToArray());
-		}
-
-		private static void WriteChunk(Stream s, string type, byte[] data)
-		{
-			var body = new byte[4 + data.Length];
-			for (int i = 0; i < 4; i++) body[i] = (byte)type[i];
-			data.CopyTo(body, 4);
-			uint crc = 0xFFFFFFFF;
-			foreach (byte b in body) {
-				crc ^= b;
-				for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
-			}
-			WriteUInt(s, (uint)data.Length);
-			s.Write(body);
-			WriteUInt(s, ~crc);
-		}
-
-		private static void WriteUInt(Stream s, uint v)
-		{
-			s.Write(new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v });
+			File.WriteAllBytes(Path.Combine(persistentDataPath, fileName), new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false).EncodeToPNG());
 		}
 	}
 
