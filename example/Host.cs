@@ -23,12 +23,7 @@ public class Host
 
 	public Host (string dataDir, string cloudDir)
 	{
-		Engine.Reset ();
-		Gameplay.model = null;
-		Gameplay.OnMove = null;
-		Gameplay.OnMovableMoved = null;
-		Gameplay.OnEmptyMove = null;
-		Gameplay.OnWin = null;
+		Unload ();
 		Directory.CreateDirectory (dataDir);
 		Directory.CreateDirectory (cloudDir);
 		Application.persistentDataPath = dataDir;
@@ -36,6 +31,19 @@ public class Host
 		scene = new Scene ();
 		scene.root.SetActive (true);
 		Wait (COMMAND_SECONDS);
+	}
+
+	/// <summary>
+	/// Clears what the last scene left: its objects and the level's static events.
+	/// </summary>
+	public static void Unload ()
+	{
+		Engine.Reset ();
+		Gameplay.model = null;
+		Gameplay.OnMove = null;
+		Gameplay.OnMovableMoved = null;
+		Gameplay.OnEmptyMove = null;
+		Gameplay.OnWin = null;
 	}
 
 	/// <summary>

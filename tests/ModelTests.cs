@@ -14,12 +14,7 @@ public class ModelTests
 
 	public ModelTests ()
 	{
-		Engine.Reset ();
-		Gameplay.model = null;
-		Gameplay.OnMove = null;
-		Gameplay.OnMovableMoved = null;
-		Gameplay.OnEmptyMove = null;
-		Gameplay.OnWin = null;
+		Host.Unload ();
 	}
 
 	// Rows top first: '#' wall, 'T' teleport, 'A'/'B' a piece, 'a'/'b' a piece on a teleport;
