@@ -69,7 +69,11 @@ public class Host
 		switch (words [0]) {
 		case "swipe":
 			Vector2 from = new Vector2 (Screen.width / 2f, Screen.height / 2f);
-			Coords direction = arg == "up" ? Coords.up : arg == "down" ? Coords.down : arg == "left" ? Coords.left : Coords.right;
+			int side = Array.IndexOf (new [] { "up", "down", "left", "right" }, arg);
+			if (side < 0) {
+				return Unknown (line);
+			}
+			Coords direction = new [] { Coords.up, Coords.down, Coords.left, Coords.right } [side];
 			delivered = events.Drag (scene.playArea, from, from + Screen.dpi * 0.5f * direction);
 			break;
 		case "tap":
@@ -98,7 +102,11 @@ public class Host
 			Console.WriteLine ("[Screen] " + Screen.width + "x" + Screen.height + " " + Screen.orientation);
 			break;
 		case "wait":
-			Wait (float.Parse (arg, CultureInfo.InvariantCulture));
+			float seconds;
+			if (!float.TryParse (arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) {
+				return Unknown (line);
+			}
+			Wait (seconds);
 			break;
 		case "quit":
 			Application.Quit ();
@@ -142,6 +150,7 @@ public class Host
 			text.AppendLine ("Hints:" + hints);
 		}
 		text.AppendLine ("Colours: camera " + Camera.main.backgroundColor + ", particles " + scene.particles.sharedMaterial.color + ", background " + scene.background.color);
+		text.AppendLine ("Screen: " + Screen.width + "x" + Screen.height + " " + Screen.orientation);
 		text.AppendLine ("UI: menu " + Shown (scene.menuGroup.alpha > 0.5f)
 			+ ", sound " + (scene.soundToggle.On ? "on" : "off")
 			+ ", no-ads " + (scene.noAdsButton.interactable ? "enabled" : "disabled")

@@ -342,12 +342,9 @@ public class JobTests : IDisposable
 	public void RotatedScreenTurnsBackToPortraitNextFrame ()
 	{
 		Start ();
-		Screen.orientation = ScreenOrientation.LandscapeLeft;
-		Assert.True (Screen.width > Screen.height);
-		Engine.RunFrame ();
-		Assert.Equal (ScreenOrientation.Portrait, Screen.orientation);
-		Assert.True (Screen.width < Screen.height);
-		Assert.Contains ("[Screen] 1920x1080 LandscapeLeft", Run ("rotate"));
+		string screen = Run ("rotate");
+		Assert.Contains ("[Screen] 1920x1080 LandscapeLeft", screen);
+		Assert.Contains ("Screen: 1080x1920 Portrait", screen);
 	}
 
 	[Fact]
