@@ -12,6 +12,7 @@ public class AndroidCloudSaveAdapter : ICloudSaveAdapter
 {
 	private ISavedGameMetadata gameMetadata;
 	private string saveName;
+	private int? pendingLevelID;
 	private bool authenticated { get { return SingletonBehaviour<SocialService>.Instance.authenticated; } }
 	public UnityAction<int> OnSaveLoaded { get; set; }
 
@@ -40,6 +41,7 @@ public class AndroidCloudSaveAdapter : ICloudSaveAdapter
 				SavedGameMetadataUpdate updatedMetadata = builder.Build ();
 				savedGameClient.CommitUpdate (gameMetadata, updatedMetadata, data, OnSavedGameWritten);
 			} else {
+				pendingLevelID = levelID;
 				OpenSavedGame ();
 			}
 		} 
@@ -74,15 +76,21 @@ public class AndroidCloudSaveAdapter : ICloudSaveAdapter
 	}
 
 	/// <summary>
-	/// Is called on saved game opened. Reads binary data.
+	/// Is called on saved game opened. Writes the level of a save that waited for it, else reads binary data.
 	/// </summary>
 	/// <param name="status">Saved game request status.</param>
 	/// <param name="game">Saved game metadata.</param>
 	private void OnSavedGameOpened (SavedGameRequestStatus status, ISavedGameMetadata game)
 	{
 		Debug.Log ("[AndroidCloudSaveAdapter] OnSavedGameOpened(), status: " + status);
+		int? levelID = pendingLevelID;
+		pendingLevelID = null;
 		if (status == SavedGameRequestStatus.Success) {
 			gameMetadata = game;
+			if (levelID.HasValue) {
+				SaveGame (levelID.Value);
+				return;
+			}
 			ISavedGameClient savedGameClient = PlayGamesPlatform.Instance.SavedGame;
 			savedGameClient.ReadBinaryData (game, OnSavedGameDataRead);
 		} 

@@ -138,6 +138,10 @@ public class JobTests : IDisposable
 		EventSystem.current.Drag (host.scene.playArea, Vector2.zero, 200f * Gameplay.model.solution.Last ());
 		host.Wait (0.6f);
 		Assert.Contains ("check mark shown, share hidden", host.Print ());
+		// The second save writes its level without reading the save back first.
+		string saved = Run ();
+		Assert.DoesNotContain ("OnSavedGameDataRead", saved);
+		Assert.Contains ("OnSavedGameWritten(), status: Success", saved);
 	}
 
 	[Fact]
