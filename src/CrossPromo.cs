@@ -199,7 +199,7 @@ public abstract class CrossPromo<T> : ProtectedSingleton<CrossPromo<T>> where T 
 	{
 		Debug.Log ("[BI.Backend] Caching cross promo image.");
 		byte[] itemBGBytes = texture.EncodeToPNG ();
-		FileStream file = File.Open (Application.persistentDataPath + "/" + FILE_NAME, FileMode.OpenOrCreate, FileAccess.Write);     
+		FileStream file = File.Open (Application.persistentDataPath + "/" + FILE_NAME, FileMode.Create, FileAccess.Write);     
 		BinaryWriter writer = new BinaryWriter (file);
 		writer.Write (itemBGBytes);
 		file.Close ();

@@ -34,6 +34,8 @@ public class HintView : MonoBehaviour
     {
         var color = GetColor(toState);
         var scale = GetScale(toState);
+        // A new state supersedes the animation still running toward the old one.
+        StopAllCoroutines();
 
         if (immediate || !isActiveAndEnabled || currentState == toState)
         {

@@ -106,9 +106,12 @@ public class SocialService : SingletonBehaviour<SocialService>
     private void OnReportScore(bool success)
     {
         Debug.Log("SocialService.OnReportScore(" + success + "), authenticated: " + authenticated);
-        if (success && OnReportScoreSuccess != null)
+        if (success)
         {
-            OnReportScoreSuccess();
+            if (OnReportScoreSuccess != null)
+            {
+                OnReportScoreSuccess();
+            }
         }
         else
         {

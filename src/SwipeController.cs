@@ -99,7 +99,8 @@ public class SwipeController : SingletonBehaviour<SwipeController>,
 
     private void Recalculate()
     {
-        mPhysicalSwipe = (currentPosition - startPosition) / Screen.dpi;
+        // Screen.dpi is 0 where the device reports none; Android's baseline density stands in.
+        mPhysicalSwipe = (currentPosition - startPosition) / (Screen.dpi > 0 ? Screen.dpi : 160f);
         mPhysicalSwipe = Vector2.ClampMagnitude(mPhysicalSwipe, range);
         mNormalizedSwipe = mPhysicalSwipe / range;
     }
