@@ -1,5 +1,7 @@
 using UnityEngine;
 using UnityEngine.Events;
+using GooglePlayGames;
+using GooglePlayGames.BasicApi;
 
 public class SocialService : SingletonBehaviour<SocialService>
 {
@@ -19,11 +21,11 @@ public class SocialService : SingletonBehaviour<SocialService>
 
     private void Awake()
     {
-        GooglePlayGames.BasicApi.PlayGamesClientConfiguration config = new GooglePlayGames.BasicApi.PlayGamesClientConfiguration.Builder()
+        PlayGamesClientConfiguration config = new PlayGamesClientConfiguration.Builder()
             .EnableSavedGames()
             .Build();
-        GooglePlayGames.PlayGamesPlatform.InitializeInstance(config);
-        GooglePlayGames.PlayGamesPlatform.Activate();
+        PlayGamesPlatform.InitializeInstance(config);
+        PlayGamesPlatform.Activate();
     }
 
     public void Authenticate()
@@ -40,11 +42,11 @@ public class SocialService : SingletonBehaviour<SocialService>
     {
         Debug.Log("SocialService.SignOutPlayGames()");
 
-        if (GooglePlayGames.PlayGamesPlatform.Instance != null)
+        if (PlayGamesPlatform.Instance != null)
         {
             if (authenticated)
             {
-                GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
+                PlayGamesPlatform.Instance.SignOut();
 
                 if (OnSignOut != null)
                 {
