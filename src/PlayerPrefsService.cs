@@ -57,7 +57,7 @@ public class PlayerPrefsService : SingletonBehaviour<PlayerPrefsService>
     public bool GetBool(string key, bool defaultValue)
     {
         int defaultInt = defaultValue ? 1 : 0;
-        return PlayerPrefs.GetInt(key, defaultInt) > 0 ? true : false;
+        return PlayerPrefs.GetInt(key, defaultInt) > 0;
     }
 
     public void SetBool(string key, bool value)

@@ -33,8 +33,6 @@ public class ShareService : SingletonBehaviour<ShareService>
 
     private string GetPath()
     {
-        string fileName = GetFileName();
-        string path = Path.Combine(Application.persistentDataPath, fileName);
-        return path;
+        return Path.Combine(Application.persistentDataPath, GetFileName());
     }
 }

@@ -126,9 +126,7 @@ public class SwipeController : SingletonBehaviour<SwipeController>,
             ? Mathf.CeilToInt(swipe.y)
             : Mathf.FloorToInt(swipe.y);
 
-        var direction = new Coords(x, y);
-
-        return direction;
+        return new Coords(x, y);
     }
 
     public static Vector2 ProjectOnAxis(Vector2 swipe)

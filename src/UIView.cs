@@ -120,17 +120,13 @@ public class UIView : MonoBehaviour
             restartBtnAlpha = a;
 
             // t is updated after the values are written, so the last frame inside the loop can
-            // stop short of 1. The block below sets the exact end values.
+            // stop short of 1. The lines below set the exact end values.
             t = (Time.time - startTime) / WIN_ANIMATION_TIME;
             yield return null;
         }
 
-        {
-            float a = 0;
-
-            hintsBtnAlpha = a;
-            restartBtnAlpha = a;
-        }
+        hintsBtnAlpha = 0;
+        restartBtnAlpha = 0;
 
         // Show check mark
 
