@@ -198,10 +198,10 @@ public abstract class CrossPromo<T> : ProtectedSingleton<CrossPromo<T>> where T 
 	private static void Save(Texture2D texture)
 	{
 		Debug.Log ("[BI.Backend] Caching cross promo image.");
-		byte[] itemBGBytes = texture.EncodeToPNG ();
+		byte[] imageBytes = texture.EncodeToPNG ();
 		FileStream file = File.Open (Application.persistentDataPath + "/" + FILE_NAME, FileMode.Create, FileAccess.Write);     
 		BinaryWriter writer = new BinaryWriter (file);
-		writer.Write (itemBGBytes);
+		writer.Write (imageBytes);
 		file.Close ();
 	}
 
@@ -214,9 +214,9 @@ public abstract class CrossPromo<T> : ProtectedSingleton<CrossPromo<T>> where T 
 		Debug.Log ("[BI.Backend] Loading cross promo image from cache.");
 		Texture2D tex = new Texture2D (4, 4, TextureFormat.RGB24, false);
 		FileStream file = new FileStream (Application.persistentDataPath + "/" + FILE_NAME, FileMode.OpenOrCreate, FileAccess.Read);    
-		byte[] itemBGBytes = new byte[file.Length];
-		file.Read (itemBGBytes, 0, (int)file.Length);
-		tex.LoadImage (itemBGBytes);
+		byte[] imageBytes = new byte[file.Length];
+		file.Read (imageBytes, 0, (int)file.Length);
+		tex.LoadImage (imageBytes);
 		file.Close ();
 		tex.filterMode = FilterMode.Bilinear;
 

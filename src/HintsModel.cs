@@ -21,8 +21,8 @@ public class HintsModel : SingletonBehaviour<HintsModel>
             return false;
         }
 
-        var success = solution[mCurrentMove];
-        mIsCorrect = move == success;
+        var expectedMove = solution[mCurrentMove];
+        mIsCorrect = move == expectedMove;
         if (mIsCorrect)
         {
             mCurrentMove++;
